@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CameraOverView : MonoBehaviour {
+
+	public enum CAMERASTATE { VIDEOPLAY, PAINT, CEMENT, OVERVIEW }
+
+	public static int cameraState;
+}

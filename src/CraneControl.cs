@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CraneControl : MonoBehaviour {
+
+	public static int beamNumberOut;
+}
