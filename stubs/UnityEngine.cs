@@ -37,16 +37,16 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour b in Running().Where(b => b.started))
 				b.Call("Update");
-			while (invokes.Any(Due))
+			while (invokes.Any(i => Due(i.at)))
 			{
-				var next = invokes.Where(Due).OrderBy(i => i.at).First();
+				var next = invokes.Where(i => Due(i.at)).OrderBy(i => i.at).First();
 				invokes.Remove(next);
 				if (next.behaviour != null)
 					next.behaviour.Call(next.method);
 			}
 			foreach (MonoBehaviour b in Running())
 				b.Call("LateUpdate");
-			foreach (var d in destroys.Where(d => d.at <= now + 0.0001f).ToList())
+			foreach (var d in destroys.Where(d => Due(d.at)).ToList())
 			{
 				destroys.Remove(d);
 				d.obj.Kill();
@@ -54,7 +54,7 @@ namespace UnityEngine
 			Input.last = Input.mouseButton;
 		}
 
-		static bool Due((MonoBehaviour, string, float at) i) => i.at <= now + 0.0001f;
+		static bool Due(float at) => at <= now + 0.0001f;
 
 		static List<MonoBehaviour> Running() => objects.Where(o => o.activeInHierarchy)
 			.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
