@@ -6,8 +6,8 @@ using State = CameraOverView.CAMERASTATE;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs, run through the example's scenes.
-public class JobTests
+// What the game does, run through the example's scenes.
+public class GameTests
 {
 	static void Near(float expected, float actual) => Assert.InRange(actual, expected - 0.05f, expected + 0.05f);
 
