@@ -20,7 +20,7 @@ public class Credits : MonoBehaviour
 	Vector2 iphone4Size = new Vector2(3f,2f);
 	Vector2 ipadSize = new Vector2(4f,3f);
 
-	Vector3 camposition =new Vector3(0f, 0f, 0f);
+	Vector3 camposition =Vector3.zero;
 	Vector3 camrotation =new Vector3(0f, 180f, 0f);
 
 	public Transform targetCredit;

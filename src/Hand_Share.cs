@@ -28,7 +28,7 @@ public class Hand_Share : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		scale_CTR.localScale = new Vector3(0,0,0);
+		scale_CTR.localScale = Vector3.zero;
 
 		if((CameraOverView.cameraState == (int)CameraOverView.CAMERASTATE.VIDEOPLAY) && gameObject.name.Contains("drag"))
 		{
@@ -190,7 +190,7 @@ public class Hand_Share : MonoBehaviour {
 	void ScaleOut()
 	{
 
-		iTween.ScaleTo(scale_CTR.gameObject, iTween.Hash("scale",new Vector3(0,0,0),
+		iTween.ScaleTo(scale_CTR.gameObject, iTween.Hash("scale",Vector3.zero,
 		                                             "easetype", iTween.EaseType.easeInBack,
 		                                             "time",scaleTime));
 
